@@ -1,0 +1,6 @@
+namespace Lorrovex.Nexus.Abstractions;
+
+public sealed record GraphLabelSchemaDefinition(
+    IReadOnlyList<GraphLabelSchemaFieldDefinition> Fields,
+    uint? ExpectedSchemaVersion,
+    IReadOnlyList<GraphLabelSchemaIndexDefinition>? Indexes);

@@ -1,0 +1,7 @@
+namespace Lorrovex.Nexus.Abstractions;
+
+public sealed record GraphLabelSchemaFieldDefinition(
+    string Name,
+    string WireType,
+    bool Nullable,
+    bool IsPrimaryKey);
