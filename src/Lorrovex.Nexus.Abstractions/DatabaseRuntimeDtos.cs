@@ -35,6 +35,3 @@ public sealed record VectorHnswConfig(
     uint M,
     uint EfConstruction,
     uint EfSearch);
-
-public sealed record VectorPayloadAndFilter(
-    IReadOnlyList<VectorPayloadFilter> Children) : VectorPayloadFilter;

@@ -55,7 +55,11 @@ public interface IVectorService
     Task<Result<long, NexusError>> CompactAsync(string collectionName, CancellationToken cancellationToken = default);
 }
 
+public sealed record VectorCollectionOptions(string Name, int Dimensions, string Dtype);
+
 public sealed record VectorCollectionInfo(uint CollectionId, string Name, int Dimensions, string Dtype);
+
+public sealed record VectorMutationProgress(string Stage, VectorMutationResult? Result);
 
 public sealed record VectorMutationResult(
     uint CollectionId,

@@ -19,6 +19,29 @@ DateTimeOffset DetectedUtc,
 string RecoveryHelp,
 NexusPersistenceProblemSeverity Severity);
 
+/// <summary>Operator impact of a persistence problem.</summary>
+public enum NexusPersistenceProblemSeverity
+{
+    /// <summary>The store works, with reduced safety or data.</summary>
+    Warning,
+
+    /// <summary>The store cannot serve until an operator recovers it.</summary>
+    Critical
+}
+
+/// <summary>Collects the persistence problems declared while stores open, for operators and health checks.</summary>
+public interface INexusPersistenceProblemRegistry
+{
+    /// <summary>Declares a persistence problem.</summary>
+    void Report(NexusPersistenceProblem problem);
+
+    /// <summary>Lists the declared persistence problems.</summary>
+    IReadOnlyList<NexusPersistenceProblem> List();
+
+    /// <summary>Gets a value indicating whether any declared problem is <see cref="NexusPersistenceProblemSeverity.Critical"/>.</summary>
+    bool HasCriticalProblems { get; }
+}
+
 /// <summary>Null implementation for tests and default construction.</summary>
 public sealed class NullNexusPersistenceProblemRegistry : INexusPersistenceProblemRegistry
 {

@@ -14,6 +14,14 @@ public sealed record VectorPointSnapshot(
 
 public sealed record VectorSparseTerm(string Term, float Weight);
 
+public sealed record VectorSparseVector(IReadOnlyList<VectorSparseTerm> Terms);
+
+public sealed record VectorUpsertItem(
+    ulong PointId,
+    float[] Dense,
+    VectorPayloadDocument? Payload,
+    VectorSparseVector? Sparse);
+
 [JsonPolymorphic(TypeDiscriminatorPropertyName = "kind")]
 [JsonDerivedType(typeof(VectorPayloadEqFilter), "eq")]
 [JsonDerivedType(typeof(VectorPayloadInFilter), "in")]
