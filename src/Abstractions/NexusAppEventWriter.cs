@@ -71,5 +71,5 @@ public static class NexusAppEventWriter
     }
 
     private static TimeCellDto Utf8(string value) =>
-        new(CellType: "Utf8String", IsNull: false, StringValue: value ?? string.Empty);
+        new(WireTypeName: "Utf8String", IsNull: false, Utf8: value ?? string.Empty);
 }

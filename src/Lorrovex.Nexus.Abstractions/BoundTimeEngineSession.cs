@@ -1,7 +1,33 @@
 namespace Lorrovex.Nexus.Abstractions;
 
+/// <summary>Time wire operations of one session, bound to one logical time database.</summary>
+public interface ISessionCore
+{
+    Robotico.Result.Result<TimeDoctorSnapshot> Doctor();
+
+    Robotico.Result.Result<ulong> RegisterSeries(TimeSeriesKeyDto key);
+
+    Robotico.Result.Result AppendSample(ulong seriesId, long timestampUnixNanos, double value);
+
+    Robotico.Result.Result AppendSampleBatch(ulong seriesId, IReadOnlyList<TimeSampleDto> samples);
+
+    Robotico.Result.Result<IReadOnlyList<TimeSampleDto>> QueryRange(ulong seriesId, long fromInclusive, long toExclusive, int limit);
+
+    Robotico.Result.Result<TimeSampleDto> Last(ulong seriesId);
+
+    Robotico.Result.Result<ulong> RegisterEventTable(TimeEventTableSchemaDto schema);
+
+    Robotico.Result.Result<ulong> AppendEvent(ulong tableId, long timestampUnixNanos, IReadOnlyList<TimeCellDto> cells);
+
+    Robotico.Result.Result<IReadOnlyList<TimeWideEventDto>> QueryEvents(ulong tableId, long fromInclusive, long toExclusive, int limit);
+
+    Robotico.Result.Result<IReadOnlyList<TimeWideEventDto>> LookupInverted(ulong tableId, ushort fieldOrdinal, string exactValue, int limit);
+
+    Robotico.Result.Result<IReadOnlyList<TimeSearchHitDto>> SearchFullText(ulong tableId, ushort fieldOrdinal, string query, int limit);
+}
+
 /// <summary>Wire operations bound to one logical time database.</summary>
-public sealed class BoundTimeEngineSession
+public sealed class BoundTimeEngineSession : ISessionCore
 {
     private readonly ITimeEngineWirePort _wire;
     private readonly string _databaseName;

@@ -26,6 +26,13 @@ public sealed record TimeEventFieldDto(
     string WireTypeName,
     TimeEventFieldIndexKindDto IndexKind);
 
+public enum TimeEventFieldIndexKindDto : byte
+{
+    None = TimeSchemaParity.IndexKindNone,
+    String = TimeSchemaParity.IndexKindInverted,
+    Text = TimeSchemaParity.IndexKindFullText
+}
+
 public sealed record TimeEventTableSchemaDto(
     string TableName,
     IReadOnlyList<TimeEventFieldDto> Fields);
