@@ -139,3 +139,31 @@ public static class NexusPrincipalResolver
         return normalized.Length > 0;
     }
 }
+
+/// <summary>
+/// Validates OIDC Bearer tokens and yields the operator principal they name. The server hands in its token validator.
+/// </summary>
+public interface IOidcValidator
+{
+    /// <summary>Validates the Bearer token of an Authorization header.</summary>
+    /// <param name="authorizationHeader">Raw Authorization header value (e.g. <c>Bearer &lt;jwt&gt;</c>).</param>
+    /// <returns>The principal named by a valid token, or an authentication error.</returns>
+    Result<string> ValidateBearerToken(string authorizationHeader);
+
+    /// <summary>Asynchronously validates the Bearer token of an Authorization header.</summary>
+    /// <param name="authorizationHeader">Raw Authorization header value (e.g. <c>Bearer &lt;jwt&gt;</c>).</param>
+    /// <param name="cancellationToken">Token that cancels the validation.</param>
+    /// <returns>The principal named by a valid token, or an authentication error.</returns>
+    ValueTask<Result<string>> ValidateBearerTokenAsync(string authorizationHeader, CancellationToken cancellationToken);
+}
+
+/// <summary>
+/// Maps mTLS client certificate SANs to machine service-account principals. The server hands in its machine-credential map.
+/// </summary>
+public interface IServiceAccountPrincipalMap
+{
+    /// <summary>Resolves the principal of a machine certificate.</summary>
+    /// <param name="clientCertSan">SAN value from the edge proxy header.</param>
+    /// <returns>The mapped principal, or an error when the certificate is not recognized or is revoked.</returns>
+    Result<string> TryResolvePrincipal(string clientCertSan);
+}
