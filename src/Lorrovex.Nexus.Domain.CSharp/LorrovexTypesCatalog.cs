@@ -87,7 +87,6 @@ namespace Lorrovex.Nexus.Abstractions
             "numeric",
             "real",
             "double precision",
-            "boolean",
             "bool",
             "timestamptz",
             "timestamp",
