@@ -13,12 +13,12 @@ namespace Robotico.Result
 
         public static Result Success() => new(null);
 
-        public static Result<T> Success<T>(T value) => new(true, value, null);
+        public static Result<T> Success<T>(T value) => new(value, null);
 
         public static Result Error(IError error) => new(error ?? throw new ArgumentNullException(nameof(error)));
 
         public static Result<T> Error<T>(IError error) =>
-            new(false, default!, error ?? throw new ArgumentNullException(nameof(error)));
+            new(default!, error ?? throw new ArgumentNullException(nameof(error)));
 
         public bool IsSuccess() => _error is null;
 
@@ -32,24 +32,22 @@ namespace Robotico.Result
     /// <summary>Outcome of an operation with a value: the value, or the error it failed with.</summary>
     public sealed class Result<T>
     {
-        private readonly bool _success;
         private readonly T _value;
         private readonly IError? _error;
 
-        internal Result(bool success, T value, IError? error)
+        internal Result(T value, IError? error)
         {
-            _success = success;
             _value = value;
             _error = error;
         }
 
-        public bool IsSuccess() => _success;
+        public bool IsSuccess() => _error is null;
 
         public bool IsSuccess(out T value, out IError? error)
         {
             value = _value;
             error = _error;
-            return _success;
+            return error is null;
         }
     }
 }
