@@ -17,7 +17,7 @@ foreach (var type in new[] { "boolean", "Guid", "varchar" })
     var validated = LorrovexTypesCatalog.ValidateColumnType(type);
     Console.WriteLine(validated.IsSuccess(out var canonical, out var typeError)
         ? $"type {type}: ok as {canonical}"
-        : $"type {type}: {typeError!.Code} {typeError.Message}");
+        : $"type {type}: {typeError!.Message}");
 }
 
 // Print a table as Lorrovex Native text.
