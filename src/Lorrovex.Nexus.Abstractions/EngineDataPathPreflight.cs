@@ -50,5 +50,9 @@ public static class EngineDataPathPreflight
         {
             return NexusResult.Fail("NXS_FSCK_FAILED: cannot read primary store: " + ex.Message, "NXS_FSCK");
         }
+        catch (UnauthorizedAccessException ex)
+        {
+            return NexusResult.Fail("NXS_FSCK_FAILED: cannot read primary store: " + ex.Message, "NXS_FSCK");
+        }
     }
 }
