@@ -38,7 +38,7 @@ public interface IGraphEngineWirePort
     /// <summary>Pages over the engine's edge-type range scan; returns source / target / edge type for each row.</summary>
     Result<GraphEdgeListSnapshot> ListEdgesByType(string databaseName, string edgeTypeName, int skip, int limit);
 
-    // ===================== Schemas (GM.db6 V2) =====================
+    // ===================== Schemas =====================
 
     /// <summary>
     /// Reads the latest committed bitemporal-lite definition snapshot for one edge type.
@@ -88,7 +88,7 @@ public interface IGraphEngineWirePort
     /// </summary>
     Result<GraphTabularQuerySnapshot> ExecuteNativeAlgo(string databaseName, GraphNativeAlgoRequest request, CancellationToken cancellationToken = default);
 
-    // ===================== Label schemas (GM.db6 V2) =====================
+    // ===================== Label schemas =====================
 
     /// <summary>Reads the latest committed bitemporal-lite definition snapshot for one label.</summary>
     Result<GraphLabelSchemaSnapshot> GetLabelSchema(string databaseName, string labelName);

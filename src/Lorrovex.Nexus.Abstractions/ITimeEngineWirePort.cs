@@ -51,6 +51,6 @@ public interface ITimeEngineWirePort
     /// <summary>Inverted-index exact-value lookup; rides the engine's <c>ringbuffer_append_wide_event_to_table_with_index</c> / <c>nexus_timedb_wide_table_ringbuffer_lookup_by_key_cu32</c> pair.</summary>
     Result<IReadOnlyList<TimeWideEventDto>> LookupInverted(string databaseName, ulong tableId, ushort fieldOrdinal, string exactValue, int limit);
 
-    /// <summary>Full-text substring search; rides the engine's <c>ringbuffer_append_indexed_bytes_with_id</c> (directive 4 row family) so the FTS surface is the canonical source of truth for substring queries.</summary>
+    /// <summary>Full-text substring search; rides the engine's <c>ringbuffer_append_indexed_bytes_with_id</c> so the FTS surface is the canonical source of truth for substring queries.</summary>
     Result<IReadOnlyList<TimeSearchHitDto>> SearchFullText(string databaseName, ulong tableId, ushort fieldOrdinal, string query, int limit);
 }

@@ -2,7 +2,7 @@ using System;
 
 namespace Lorrovex.Nexus.Abstractions;
 
-/// <summary>Lab-local operator identity mode literals (ADR-109 Phase 1).</summary>
+/// <summary>Lab-local operator identity mode literals (ADR-109).</summary>
 public static class NexusLabIdentityModes
 {
     public const string LabBootstrap = "lab-bootstrap";
