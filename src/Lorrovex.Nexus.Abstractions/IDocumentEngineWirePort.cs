@@ -1,4 +1,3 @@
-using Lorrovex.Nexus.Abstractions;
 using Robotico.Result;
 
 namespace Lorrovex.Nexus.Abstractions;

@@ -1,4 +1,3 @@
-using Lorrovex.Nexus.Abstractions;
 using System.Collections.Immutable;
 using Robotico.Result;
 namespace Lorrovex.Nexus.Abstractions;

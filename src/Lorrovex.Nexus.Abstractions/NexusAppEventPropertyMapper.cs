@@ -1,4 +1,3 @@
-using Lorrovex.Nexus.Abstractions;
 using Robotico.Result;
 using Robotico.Result.Errors;
 

@@ -71,5 +71,5 @@ public static class NexusAppEventWriter
     }
 
     private static TimeCellDto Utf8(string value) =>
-        new(WireTypeName: "Utf8String", IsNull: false, Utf8: value ?? string.Empty);
+        new(WireTypeName: NexusAppEventCatalog.WireUtf8, IsNull: false, Utf8: value ?? string.Empty);
 }
