@@ -16,11 +16,11 @@ public interface IDocumentEngineWirePort
     /// <summary>Read the stored UTF-8 JSON as a managed string.</summary>
     Result<string> GetDocumentJson(string databaseName, string collectionName, string documentId);
     /// <summary>Read the stored contiguous UTF-8 payload without allocating a managed <see cref="string"/> (agent / fast paths).</summary>
-    Result<System.ReadOnlyMemory<byte>?> GetDocumentUtf8(string databaseName, string collectionName, string documentId);
+    Result<ReadOnlyMemory<byte>?> GetDocumentUtf8(string databaseName, string collectionName, string documentId);
     /// <summary>When the collection registered a secondary index for the same JSON property as the filter, returns how many documents match the filter’s scalar equality.</summary>
     Result<int> CountBySecondaryIndex(string databaseName, string collectionName, string indexFieldName, string equalToJsonString);
     /// <summary>When the collection registered a secondary index for the same JSON property as the filter, returns document ids in increasing storage-slot order (bounded by the engine; see <c>nexus_ffi_document_find_ids_by_secondary_index_eq_scalar</c>).</summary>
-    Result<System.Collections.Generic.IReadOnlyList<string>> FindDocumentIdsBySecondaryIndexEquality(string databaseName, string collectionName, string indexFieldName, string equalToJsonString);
+    Result<IReadOnlyList<string>> FindDocumentIdsBySecondaryIndexEquality(string databaseName, string collectionName, string indexFieldName, string equalToJsonString);
     /// <summary>Returns registered collections for a document database with approximate per-collection counts and schema summaries; may invoke JSON shape bridge calls for inferred collections (counts default to <c>-1</c> when the bridge disagrees).</summary>
     Result<DocumentDatabaseCollectionsSnapshot> GetDatabaseCollections(string databaseName);
     /// <summary>Returns one paginated page of materialised documents from a collection, optionally filtered by a component-id prefix.</summary>
@@ -39,5 +39,5 @@ public interface IDocumentEngineWirePort
     /// <summary>Register a secondary JSON index on one property path in an existing collection.</summary>
     Result RegisterSecondaryIndex(string databaseName, string collectionName, string fieldName);
     /// <summary>Create a document collection step if it does not exist, seeding null indexes for <paramref name="initialIndexFields"/> so future index registrations have something to back-fill; if still absent and <paramref name="sampleJsonBody"/> is non-empty, upserts that body at <paramref name="sampleDocumentId"/> once so the collection appears in the database snapshot.</summary>
-    Result EnsureCollection(string databaseName, string collectionName, System.Collections.Generic.IReadOnlyList<string> initialIndexFields, string sampleDocumentId, string sampleJsonBody);
+    Result EnsureCollection(string databaseName, string collectionName, IReadOnlyList<string> initialIndexFields, string sampleDocumentId, string sampleJsonBody);
 }
