@@ -41,8 +41,8 @@ public static class NexusAppEventWriter
                 ErrorSeverity.Error));
         }
 
-        var tablesResult = timeWire.RegisterEventTable(databaseName, NexusAppEventCatalog.CreateSchema());
-        if (!tablesResult.IsSuccess(out var tableId, out var tableError))
+        var tableResult = timeWire.RegisterEventTable(databaseName, NexusAppEventCatalog.CreateSchema());
+        if (!tableResult.IsSuccess(out var tableId, out var tableError))
         {
             return Result.Error<ulong>(tableError!);
         }
