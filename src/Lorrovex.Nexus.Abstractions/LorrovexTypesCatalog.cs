@@ -143,7 +143,7 @@ namespace Lorrovex.Nexus.Abstractions
                     "NXS_VALIDATION");
             }
 
-            return Result.Success<string>(canonical);
+            return Result.Success(canonical);
         }
 
         /// <summary>
