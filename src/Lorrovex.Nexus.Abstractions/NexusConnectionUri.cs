@@ -53,7 +53,7 @@ public static class NexusConnectionUri
             var path => path.TrimStart('/')
         };
 
-        var query = uri.GetComponents(UriComponents.Query, UriFormat.Unescaped);
+        var query = uri.GetComponents(UriComponents.Query, UriFormat.UriEscaped);
         string? readReplica = query == "" ? null : ParseQueryValue(query, "replica");
 
         return Result.Success(new Parsed(scheme, host, uri.Port, database, readReplica));

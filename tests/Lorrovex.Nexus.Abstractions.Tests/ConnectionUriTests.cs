@@ -11,6 +11,14 @@ public class ConnectionUriTests
     }
 
     [Fact]
+    public void Replica_value_is_decoded_once_after_the_query_is_split()
+    {
+        var parsed = ResultAssert.Ok(NexusConnectionUri.TryParse("nexus+relational://db.example:5432/ledger?replica=a%26b%3Dc%2541"));
+
+        Assert.Equal("a&b=c%41", parsed.ReadReplica);
+    }
+
+    [Fact]
     public void Database_and_replica_are_optional()
     {
         var parsed = ResultAssert.Ok(NexusConnectionUri.TryParse("nexus+vector://host:6334/"));
